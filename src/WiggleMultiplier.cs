@@ -41,9 +41,9 @@ public class WiggleMultiplier : MonoBehaviour
             xRotCurMult = 1;
             zRotCurMult = 1;
 
-            // The timer drains at wobbleDuration per second, so a wobble lasts about one second:
-            // 25 minus 25 per second.
-            wobbleTime -= wobbleDuration  * Time.deltaTime;
+            // The timer drains at wobbleDecrement per second, so a wobble lasts
+            // wobbleDuration / wobbleDecrement seconds.
+            wobbleTime -= wobbleDecrement * Time.deltaTime;
         }
         else
         {

@@ -97,8 +97,8 @@ public static class Program
         root.AddComponent<Camera>();
         root.AddComponent<AudioSource>();
         Switch lever_switch = root.AddComponent<Switch>();
-        lever_switch.switchActive = new Material("active");
-        lever_switch.switchInactive = new Material("inactive");
+        lever_switch.switchActive = new Material { name = "active" };
+        lever_switch.switchInactive = new Material { name = "inactive" };
         tracker = root.AddComponent<UITracker>();
         tracker.kills = root.AddComponent<Text>();
 

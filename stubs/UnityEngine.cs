@@ -243,8 +243,6 @@ public class Collision
 public struct Ray
 {
     public Vector3 origin, direction;
-
-    public Ray(Vector3 origin, Vector3 direction) => (this.origin, this.direction) = (origin, direction);
 }
 
 public struct RaycastHit
@@ -326,7 +324,8 @@ public class Camera : Behaviour
 {
     public static Camera main => Host.Live<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
 
-    public Ray ScreenPointToRay(Vector3 point) => new Ray(transform.position + transform.rotation * new Vector3(point.x, point.y, 0), transform.rotation * new Vector3(0, 0, 1));
+    public Ray ScreenPointToRay(Vector3 point)
+        => new Ray { origin = transform.position + transform.rotation * new Vector3(point.x, point.y, 0), direction = transform.rotation * new Vector3(0, 0, 1) };
 }
 
 public class AudioSource : Behaviour
@@ -349,7 +348,6 @@ public class Animator : Behaviour
 
 public class Material : Object
 {
-    public Material(string name) => this.name = name;
 }
 
 public class Renderer : Component

@@ -336,7 +336,13 @@ public class AudioSource : Behaviour
 
     public void Play() => end = Time.time + 1;
 
-    void Awake() => end = playOnAwake ? Time.time + 1 : end;
+    void Awake()
+    {
+        if (playOnAwake)
+        {
+            Play();
+        }
+    }
 }
 
 public class Animator : Behaviour

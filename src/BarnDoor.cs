@@ -27,7 +27,7 @@ public class BarnDoor : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        if (col.tag == "Train")
+        if (enabled && col.tag == "Train")
         {
             AudioSource au = GetComponent<AudioSource>();
             au.Play();

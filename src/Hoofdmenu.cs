@@ -9,12 +9,12 @@ public class Hoofdmenu : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // GetKey repeats each frame while held, so the scene reloads over and over.
-        if (Input.GetKey("r"))
+        if (Input.GetKeyDown("r"))
         {
+            UITracker.amountOfKills = 0;
             SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         }
-        if (Input.GetKey("escape"))
+        if (Input.GetKeyDown("escape"))
         {
             SceneManager.LoadScene(MenuLevel);
         }

@@ -225,7 +225,8 @@ public static class Input
 {
     public static Vector3 mousePosition;
     public static bool GetKey(string name) => Host.keys.Contains(name);
-    public static bool GetKeyDown(KeyCode key) => GetKey(key.ToString().ToLower()) && !Host.lastKeys.Contains(key.ToString().ToLower());
+    public static bool GetKeyDown(string name) => GetKey(name) && !Host.lastKeys.Contains(name);
+    public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString().ToLower());
     public static bool GetMouseButtonDown(int button) => button == 0 && Host.clicked;
 }
 

@@ -116,8 +116,10 @@ public class GameTests
         Assert.Equal(0, UITracker.amountOfKills);
         Assert.Equal(1f, Time.timeScale);
         BezièrGod train = Program.train;
+        UITracker.amountOfKills = 3;
         Play("wait 1", "r");
         Assert.NotSame(train, Program.train);
+        Assert.Equal(0, UITracker.amountOfKills);
         Play("escape");
         Assert.Equal("Menu", Scene);
         Play("exit");

@@ -34,7 +34,6 @@ public class ManFlyBehaviour : MonoBehaviour
         if (canExplode)
         {
             Debug.Log("Flying");
-            Vector3 pos = transform.position;
 
             Rigidbody body = GetComponent<Rigidbody>();
             if (body != null)
